@@ -21,7 +21,7 @@ public class endlessWorldInfo : MonoBehaviour
     public Text stars_needed_label;
     public Text stars_needed_info;
     public int stars_needed = 50;
-    public levelLoader ll;
+    public uiManager ll;
     public progressController pg;
     public Image bg_image;
     public Image background;

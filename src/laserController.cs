@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class laserController : MonoBehaviour
+{
+    public int damage = 25;
+}
