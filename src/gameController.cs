@@ -39,8 +39,8 @@ public class gameController : MonoBehaviour
     void Start()
     {
         ui.loadSettings();
-        ui.checkIAPs();
         pg.loadProgress();
+        ui.checkIAPs();
         ui.showHome();
     }
     public void increaseScore(int amount, Transform pos, string type)
@@ -127,6 +127,7 @@ public class gameController : MonoBehaviour
     public IEnumerator stopGame()
     {
         char_obj.gameActive = false;
+        pg.saveProgress();
         CancelInvoke("cycleTips");
         Time.timeScale = 1;
         // The level stays in view while the menu slides in.

@@ -121,7 +121,7 @@ public class gameScene
         ui.uiContainers = new GameObject[containers.Length];
         for (int i = 0; i < containers.Length; i++)
         {
-            ui.uiContainers[i] = animated(containers[i], uiT, i == 0);
+            ui.uiContainers[i] = animated(containers[i], uiT, i == 0 || i == 10);
         }
         Transform home = ui.uiContainers[0].transform;
         Transform gameOver = ui.uiContainers[3].transform;
@@ -314,6 +314,7 @@ public class gameScene
             card.bg_image = make<Image>(name + "_image", t);
             card.background = card.gameObject.AddComponent<Image>();
             card.bg_sprite = new Sprite[] { sprite(name + "_bg") };
+            ui.endlessWorldContainers[i] = card;
         }
     }
 

@@ -2049,19 +2049,19 @@ public class uiManager : MonoBehaviour
 				{
 					this.gc.pg.collectPartUI("cannon", 5);
 				}
-				else if (this.gc.pg.robots[3].GetComponent<robotInfo>().pieces_found[1] == 0)
+				else if (this.gc.pg.robots[4].GetComponent<robotInfo>().pieces_found[1] == 0)
 				{
 					this.gc.pg.collectPartUI("machine", 1);
 				}
-				else if (this.gc.pg.robots[3].GetComponent<robotInfo>().pieces_found[2] == 0)
+				else if (this.gc.pg.robots[4].GetComponent<robotInfo>().pieces_found[2] == 0)
 				{
 					this.gc.pg.collectPartUI("machine", 2);
 				}
-				else if (this.gc.pg.robots[3].GetComponent<robotInfo>().pieces_found[3] == 0)
+				else if (this.gc.pg.robots[4].GetComponent<robotInfo>().pieces_found[3] == 0)
 				{
 					this.gc.pg.collectPartUI("machine", 3);
 				}
-				else if (this.gc.pg.robots[3].GetComponent<robotInfo>().pieces_found[5] == 0)
+				else if (this.gc.pg.robots[4].GetComponent<robotInfo>().pieces_found[5] == 0)
 				{
 					this.gc.pg.collectPartUI("machine", 5);
 				}
