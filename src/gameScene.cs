@@ -327,6 +327,7 @@ public class gameScene
         for (int i = 0; i < 79; i++)
         {
             levels.levels[i] = hidden("track_" + i, levels.transform);
+            tagged<BoxCollider>("finish", "finish", levels.levels[i].transform);
         }
         ui.boss1 = make<hangarBoss>("boss_hangar", levels.levels[28].transform);
         ui.boss2 = make<forestBossController>("boss_forest", levels.levels[53].transform);
@@ -494,12 +495,10 @@ public class gameScene
         swingingStam log = make<swingingStam>("swinging_log", level);
         log.parent_anim = log.gameObject.AddComponent<Animation>();
 
-        // Stars and the finish.
         for (int i = 0; i < 3; i++)
         {
             tagged<BoxCollider>("star_" + i, "star", level);
         }
-        tagged<BoxCollider>("finish", "finish", level);
     }
 
     static GameObject energy(string name, Transform parent)

@@ -83,7 +83,8 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => pressed.Add(key);
 
-        public static GameObject Find(string name) => objects.Find(o => o.name == name);
+        // Several levels hold an object of the same name: the one in view comes first.
+        public static GameObject Find(string name) => objects.Find(o => o.name == name && o.activeInHierarchy) ?? objects.Find(o => o.name == name);
 
         public static void Enter(string obj, string other) => Touch(obj, other, "OnTriggerEnter", true);
         public static void Exit(string obj, string other) => Touch(obj, other, "OnTriggerExit", true);

@@ -40,6 +40,7 @@ namespace UnityEngine
             self = value;
             if (transform.parent == null || transform.parent.gameObject.activeInHierarchy) Engine.Say((value ? "show " : "hide ") + name);
             Refresh();
+            if (value) ShowTexts();
         }
 
         internal void Refresh()
@@ -55,6 +56,14 @@ namespace UnityEngine
                 }
             if (!announced) Engine.StopCoroutines(c => c.owner.gameObject == this);
             foreach (var child in transform.children.ToArray()) child.gameObject.Refresh();
+        }
+
+        // The texts that come into view with a shown object are read out, as a person would see them.
+        void ShowTexts()
+        {
+            if (!activeInHierarchy) return;
+            foreach (var c in components) if (c is UI.Text t && !string.IsNullOrEmpty(t.text)) Engine.Say(t.line);
+            foreach (var child in transform.children) child.gameObject.ShowTexts();
         }
 
         public T AddComponent<T>() where T : Component

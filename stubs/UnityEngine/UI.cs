@@ -13,9 +13,11 @@ namespace UnityEngine.UI
             {
                 if (value == current) return;
                 current = value;
-                Engine.Say(gameObject, name + ": " + (value ?? "").Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' '));
+                Engine.Say(gameObject, line);
             }
         }
+
+        internal string line => name + ": " + (current ?? "").Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ');
     }
 
     public class Image : MonoBehaviour
