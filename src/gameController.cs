@@ -128,6 +128,7 @@ public class gameController : MonoBehaviour
     {
         char_obj.gameActive = false;
         CancelInvoke("cycleTips");
+        ease++;
         Time.timeScale = 1;
         // The level stays in view while the menu slides in.
         yield return new WaitForSeconds(0.3f);

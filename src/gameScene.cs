@@ -185,20 +185,20 @@ public class gameScene
         pg.missionBanner = make<Animator>("mission_banner", gameUI);
         pg.mission_banner_txt = make<Text>("mission_banner_text", pg.missionBanner.transform);
         ui.bossUI = animated("boss_ui", gameUI, false);
-        ui.countDown = animated("countdown", gameUI, false);
-        ui.energyPopup = animated("energy_popup", gameUI, false);
+        ui.countDown = animated("countdown", uiT, false);
+        ui.energyPopup = animated("energy_popup", uiT, false);
         ui.energyPopupBtns = new GameObject[] { make("energy_coins_btn", ui.energyPopup.transform), make<RectTransform>("energy_ad_btn", ui.energyPopup.transform).gameObject };
         ui.coin_btn_label = make<Text>("energy_price", ui.energyPopupBtns[0].transform);
         ui.coins_available_label = make<Text>("energy_coins", ui.energyPopup.transform);
         gc.tip_txt = make<Text>("tip", ui.uiContainers[11].transform);
-        ui.tutPopup = animated("tutorial_popup", gameUI, false);
+        ui.tutPopup = animated("tutorial_popup", uiT, false);
         ui.stepAnimator = ui.tutPopup.GetComponent<Animator>();
         ui.stepContainers = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
             ui.stepContainers[i] = hidden("tutorial_step_" + i, ui.tutPopup.transform);
         }
-        ui.tutHelp = animated("tutorial_help", gameUI, false);
+        ui.tutHelp = animated("tutorial_help", uiT, false);
 
         // Game over.
         ui.gameOverUI = make<Animator>("game_over_panel", gameOver);
@@ -301,6 +301,8 @@ public class gameScene
             card.world_nmb = i;
             card.world_title = endless[i];
             card.parent = ui.worldContainers[i < 3 ? i : 2];
+            card.stars_needed = card.parent.stars_needed;
+            ui.endlessWorldContainers[i] = card;
             card.ll = ui;
             card.pg = pg;
             card.locked_content = make(name + "_locked", t);
