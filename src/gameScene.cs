@@ -316,7 +316,6 @@ public class gameScene
             card.bg_image = make<Image>(name + "_image", t);
             card.background = card.gameObject.AddComponent<Image>();
             card.bg_sprite = new Sprite[] { sprite(name + "_bg") };
-            ui.endlessWorldContainers[i] = card;
         }
     }
 
