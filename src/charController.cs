@@ -75,7 +75,12 @@ public class charController : MonoBehaviour
     }
     public void resumeGame()
     {
-        gameActive = true;
+        gameController gc = gameController.ggc;
+        GameObject track = gc.gameType == "world" ? levelContainer.wlc.levels[gc.currentLevel] : endlessController.elc.sectors[gc.currentWorld];
+        if (track.activeSelf)
+        {
+            gameActive = true;
+        }
     }
     public void resetToSafeZone()
     {

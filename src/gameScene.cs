@@ -363,7 +363,7 @@ public class gameScene
         ghost.hitAnim = ghost.ghostObj.AddComponent<Animator>();
         ghost.ghost_pos = ghost.ghostObj.transform;
         ghost.shieldObj = make("ghost_shield", ghost.transform);
-        make<ghostHit>("ghost_hit", ghost.transform).parent = ghost;
+        make<ghostHit>("ghost_hit", ghost.ghostObj.transform).parent = ghost;
 
         // Crate, with an energy pickup inside.
         crateInfo crate = make<crateInfo>("crate", level);
@@ -438,7 +438,7 @@ public class gameScene
         barrel.vatObj = make("barrel_body", barrel.transform);
         barrel.bgObj = make("barrel_bg", barrel.transform);
         barrel.explosion = make<ParticleSystem>("barrel_explosion", barrel.transform);
-        make<vatCollider>("barrel_hit", barrel.transform).parent = barrel;
+        make<vatCollider>("barrel_hit", barrel.vatObj.transform).parent = barrel;
         plankController plank = make<plankController>("plank", level);
         plank.plankAnim = plank.gameObject.AddComponent<Animation>();
         plank.explosion = make<ParticleSystem>("plank_explosion", plank.transform);

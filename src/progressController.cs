@@ -111,6 +111,10 @@ public class progressController : MonoBehaviour
             sm.crate_scene.SetActive(false);
             sm.crateTexture.Release();
         }
+        else if (n == 2)
+        {
+            sm.shop_open = false;
+        }
     }
     IEnumerator disablePopup(int n)
     {

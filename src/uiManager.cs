@@ -1153,13 +1153,13 @@ public class uiManager : MonoBehaviour
 		if (this.uiContainers[9].activeSelf)
 		{
 			this.uiContainers[9].GetComponent<Animator>().Play("fadeOut");
-			// World levels above 2 and endless runs get the full game UI. Levels below 2 in world
+			// World levels above 2 and endless runs get the full game UI. Levels up to 2 in world
 			// mode only lose the header and background.
 			if (this.gc.currentLevel > 2 || this.gc.gameType == "endless")
 			{
 				base.StartCoroutine(this.showGameUI());
 			}
-			else if (this.gc.currentLevel < 2 && this.gc.gameType == "world")
+			else if (this.gc.currentLevel <= 2 && this.gc.gameType == "world")
 			{
 				base.StartCoroutine(this.hideHeader());
 				this.bgAnim.Play("hide", -1, 0f);

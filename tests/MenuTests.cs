@@ -248,6 +248,9 @@ public class MenuTests
         back();
         Assert.False(ui.shop_open || ui.gc.pg.unlockPopups[2].activeSelf);
         Assert.Equal("world_select", ui.currentMenu);
+        // The shop's own close button frees Back too.
+        ui.gc.pg.showShop();
+        ui.gc.pg.hideUnlockPopup(2);
         back();
         Assert.Equal("home", ui.currentMenu);
     }

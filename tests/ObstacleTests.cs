@@ -54,7 +54,7 @@ public class ObstacleTests
         get<ghostHit>("ghost_hit").hitGhost(50);
         Assert.True(g.ghostObj.activeSelf);
         get<ghostHit>("ghost_hit").hitGhost(50);
-        Assert.False(g.ghostObj.activeSelf);
+        Assert.False(g.ghostObj.activeSelf || Engine.Find("ghost_hit").activeInHierarchy);
         Assert.Equal(350, gc.score);
         Assert.Equal(1, gc.pg.enemies_destroyed);
         g.type = "float";
@@ -190,7 +190,7 @@ public class ObstacleTests
         Assert.True(v.hitAnim.IsPlaying("hit") && v.vatObj.activeSelf);
         Assert.False(gc.sc.sounds[40].isPlaying);
         get<vatCollider>("barrel_hit").hitVat(50);
-        Assert.False(v.vatObj.activeSelf || v.bgObj.activeSelf);
+        Assert.False(v.vatObj.activeSelf || v.bgObj.activeSelf || Engine.Find("barrel_hit").activeInHierarchy);
         Assert.Equal(250, gc.score);
         Assert.True(gc.sc.sounds[40].isPlaying && v.explosion.isPlaying);
     }

@@ -94,11 +94,14 @@ public class RunTests
         Engine.Find("bat_hit").GetComponent<batHit>().hitBat(100);
         enter("star_0");
         enter("star_1");
+        StringWriter output = new StringWriter();
+        Engine.Output = output;
         enter("finish");
         Engine.Run(3);
+        Engine.Output = null;
         Assert.Equal("LEVEL 1-4 COMPLETED!", ui.level_nmb_text.text);
         Assert.Equal("150", ui.go_score_txt.text);
-        Assert.Equal(new[] { ui.starSprites[1], ui.starSprites[1], ui.starSprites[0] }, System.Array.ConvertAll(ui.stars, s => s.sprite));
+        Assert.Contains("go_star_0: star_earned\ngo_star_1: star_earned\ngo_star_2: star_empty", output.ToString().Replace("\r", ""));
         Assert.True(ui.new_hs.activeSelf);
         Assert.False(ui.levelInfoContainers[4].locked);
         Assert.Equal(ui.next_icon, ui.nextBtn_icon.GetComponent<UnityEngine.UI.Image>().sprite);
@@ -190,8 +193,9 @@ public class RunTests
     [Fact]
     public void pauseResumesRestartsAndGoesHome()
     {
+        // Level 2 played first pauses after its loading screen.
         fresh();
-        play(3);
+        play(2);
         Engine.PressKey(KeyCode.Escape);
         Engine.Run(1);
         Assert.Equal("pause", ui.currentMenu);
@@ -206,6 +210,7 @@ public class RunTests
         Assert.False(ui.uiContainers[11].activeSelf || ui.gamePaused);
         Assert.Equal(1f, Time.timeScale);
 
+        play(3);
         batInfo bat = Engine.Find("bat").GetComponent<batInfo>();
         bat.hitBat(100);
         ui.pauseGame();
@@ -266,6 +271,16 @@ public class RunTests
         Engine.Run(10);
         Assert.Equal("game_over", ui.currentMenu);
         Assert.Equal(0, ui.recharge_time);
+
+        // A countdown left for home doesn't start the robot behind it.
+        restart();
+        Engine.Run(10);
+        ui.rechargeEnergy("ad");
+        ui.pauseGame();
+        ui.goHome();
+        Engine.Run(15);
+        Assert.Equal("home", ui.currentMenu);
+        Assert.False(gc.char_obj.gameActive);
     }
 
     [Fact]

@@ -58,11 +58,12 @@ namespace UnityEngine
             foreach (var child in transform.children.ToArray()) child.gameObject.Refresh();
         }
 
-        // The texts that come into view with a shown object are read out, as a person would see them.
+        // The texts and images that come into view with a shown object are read out, as a person would see them.
         void ShowTexts()
         {
             if (!activeInHierarchy) return;
             foreach (var c in components) if (c is UI.Text t && !string.IsNullOrEmpty(t.text)) Engine.Say(t.line);
+                else if (c is UI.Image i && i.sprite != null) Engine.Say(i.name + ": " + i.sprite.name);
             foreach (var child in transform.children) child.gameObject.ShowTexts();
         }
 
