@@ -44,6 +44,12 @@ public class charController : MonoBehaviour
             energy += pickup.value;
             pickup.collectEnergy();
         }
+        else if (other.gameObject.tag == "coin")
+        {
+            energyInfo pickup = other.GetComponent<energyInfo>();
+            gameController.ggc.gameCoins += (int)pickup.value * (gameController.ggc.ui.coins_doubled ? 2 : 1);
+            pickup.collectEnergy();
+        }
         else if (other.gameObject.tag == "star")
         {
             stars++;

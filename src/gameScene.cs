@@ -191,6 +191,7 @@ public class gameScene
         ui.coin_btn_label = make<Text>("energy_price", ui.energyPopupBtns[0].transform);
         ui.coins_available_label = make<Text>("energy_coins", ui.energyPopup.transform);
         gc.tip_txt = make<Text>("tip", ui.uiContainers[11].transform);
+        gc.tip_txt.text = gc.tips[0];
         ui.tutPopup = animated("tutorial_popup", uiT, false);
         ui.stepAnimator = ui.tutPopup.GetComponent<Animator>();
         ui.stepContainers = new GameObject[3];
@@ -235,6 +236,7 @@ public class gameScene
             pg.popup_txt[i] = make<Text>(popups[i] + "_text", pg.unlockPopups[i].transform);
         }
         pg.message_title = make<Text>("message_title", pg.unlockPopups[0].transform);
+        pg.popup_txt[5].text = "YOU HAVE UNLOCKED A NEW GAME MODE:\n<color=\"#FF9E24FF\">ENDLESS MODE</color>!";
         string[] iaps = { "remove_ads_btn", "ads_removed", "coin_doubler_btn", "coins_doubled", "unlock_all_btn", "all_unlocked" };
         ui.iap_btns = new GameObject[iaps.Length];
         for (int i = 0; i < iaps.Length; i++)
@@ -329,6 +331,10 @@ public class gameScene
         {
             levels.levels[i] = hidden("track_" + i, levels.transform);
             tagged<BoxCollider>("finish", "finish", levels.levels[i].transform);
+            for (int s = 0; s < 3; s++)
+            {
+                tagged<BoxCollider>("star_" + s, "star", levels.levels[i].transform);
+            }
         }
         ui.boss1 = make<hangarBoss>("boss_hangar", levels.levels[28].transform);
         ui.boss2 = make<forestBossController>("boss_forest", levels.levels[53].transform);
@@ -337,15 +343,16 @@ public class gameScene
         ui.boss2.bossAnim = ui.boss2.gameObject.AddComponent<Animator>();
         ui.boss3.bossAnim = ui.boss3.gameObject.AddComponent<Animator>();
 
+        buildObstacles(levels.levels[3].transform);
+
         endlessController endless = make<endlessController>("endless", root);
         endless.ambient = make("endless_ambient", endless.transform);
         endless.sectors = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
             endless.sectors[i] = hidden("sector_" + i, endless.transform);
+            buildObstacles(endless.sectors[i].transform);
         }
-
-        buildObstacles(levels.levels[3].transform);
     }
 
     static void buildObstacles(Transform level)
@@ -378,6 +385,7 @@ public class gameScene
         crate.shadow = make("crate_shadow", crate.transform);
         crate.pickup = energy("crate_energy", crate.transform);
         energy("energy", level);
+        energy("coin", level, "coin", 10);
 
         // Catapult with three stones, its start and stop colliders, and the plank it throws from.
         kpController katapult = make<kpController>("catapult", level);
@@ -495,16 +503,12 @@ public class gameScene
         prop.animations = prop.gameObject.AddComponent<Animation>();
         swingingStam log = make<swingingStam>("swinging_log", level);
         log.parent_anim = log.gameObject.AddComponent<Animation>();
-
-        for (int i = 0; i < 3; i++)
-        {
-            tagged<BoxCollider>("star_" + i, "star", level);
-        }
     }
 
-    static GameObject energy(string name, Transform parent)
+    static GameObject energy(string name, Transform parent, string tag = "energy", float value = 1)
     {
-        energyInfo pickup = tagged<energyInfo>(name, "energy", parent);
+        energyInfo pickup = tagged<energyInfo>(name, tag, parent);
+        pickup.value = value;
         pickup.energyAnim = pickup.gameObject.AddComponent<Animation>();
         pickup.trigger = pickup.gameObject.AddComponent<BoxCollider>();
         pickup.shadow = make(name + "_shadow", pickup.transform);

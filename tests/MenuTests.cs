@@ -217,13 +217,27 @@ public class MenuTests
     [Fact]
     public void purchasesSwitchTheButtonsAndAreRestored()
     {
-        uiManager ui = fresh();
+        uiManager ui = playLevel3();
         Assert.False(ui.iap_btns[1].activeSelf || ui.iap_btns[3].activeSelf || ui.iap_btns[5].activeSelf);
+        // A coin of the run gives 10 at the game over, 20 with the coin doubler.
+        System.Action coinAndFinish = () =>
+        {
+            Engine.Enter("robot", "coin");
+            Engine.Enter("robot", "finish");
+            Engine.Run(3);
+        };
+        coinAndFinish();
+        Assert.Equal("10", ui.gc.pg.coins_earned.text);
         ui.removeAds();
         Assert.Equal("ADS REMOVED!", ui.gc.pg.message_title.text);
         ui.enableCoinDoubler();
         Assert.Equal("COINS DOUBLED!", ui.gc.pg.message_title.text);
+        ui.restartGame();
+        Engine.Run(1);
+        coinAndFinish();
+        Assert.Equal("20", ui.gc.pg.coins_earned.text);
         ui = StartTests.startGame();
+        Assert.Equal(30, ui.gc.pg.coins);
         Assert.True(ui.ads_removed && ui.coins_doubled && ui.iap_btns[1].activeSelf && ui.iap_btns[3].activeSelf && ui.iap_btns[4].activeSelf);
         Assert.False(ui.iap_btns[0].activeSelf || ui.iap_btns[2].activeSelf || ui.unlock_all);
         Assert.True(ui.worldContainers[1].locked);
@@ -235,7 +249,7 @@ public class MenuTests
         Assert.True(ui.unlock_all && ui.iap_btns[5].activeSelf && !ui.iap_btns[4].activeSelf);
         Assert.All(ui.worldContainers, wc => Assert.False(wc.locked));
         Assert.All(ui.gc.pg.robots, r => Assert.All(r.GetComponent<robotInfo>().pieces_found, p => Assert.Equal(1, p)));
-        Assert.Equal(250, ui.gc.pg.coins);
+        Assert.Equal(280, ui.gc.pg.coins);
     }
 
     [Fact]

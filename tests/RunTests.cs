@@ -107,6 +107,7 @@ public class RunTests
         Assert.Equal(ui.next_icon, ui.nextBtn_icon.GetComponent<UnityEngine.UI.Image>().sprite);
         Assert.Equal(1, gc.pg.game_modes);
         Assert.True(gc.pg.unlockPopups[5].activeSelf);
+        Assert.Contains("ENDLESS MODE", gc.pg.popup_txt[5].text);
         Assert.True(ui.worldContainers[1].locked);
 
         // A lower score and fewer stars keep the best; this pass unlocks world 2.
@@ -120,15 +121,18 @@ public class RunTests
         Assert.False(ui.worldContainers[1].locked);
         Assert.True(gc.pg.unlockPopups[0].activeSelf);
 
-        // With 50 stars, the next pass unlocks world 3.
-        for (int i = 29; i < 45; i++)
+        // Three stars on each next track: at 50 stars world 3 unlocks.
+        for (int i = 4; i < 20; i++)
         {
-            PlayerPrefs.SetInt("rdr_lvl_stars_" + i, 3);
+            Assert.True(ui.worldContainers[2].locked);
+            ui.nextLevel();
+            Engine.Run(1);
+            enter("star_0");
+            enter("star_1");
+            enter("star_2");
+            enter("finish");
+            Engine.Run(3);
         }
-        Assert.True(ui.worldContainers[2].locked);
-        restart();
-        enter("finish");
-        Engine.Run(3);
         Assert.False(ui.worldContainers[2].locked);
     }
 
@@ -202,6 +206,7 @@ public class RunTests
         Assert.True(ui.uiContainers[11].activeSelf && ui.gamePaused);
         Assert.Equal(0.1f, Time.timeScale, 3);
         string tip = gc.tip_txt.text;
+        Assert.Equal(gc.tips[0], tip);
         Engine.Run(21);
         Assert.NotEqual(tip, gc.tip_txt.text);
         Engine.PressKey(KeyCode.Escape);
@@ -355,10 +360,10 @@ public class RunTests
         Engine.Run(2);
         Assert.Equal("game", ui.currentMenu);
         Assert.True(endlessController.elc.sectors[0].activeSelf && gc.endlessBonusUI.activeSelf && gc.char_obj.gameActive);
-        gc.increaseScore(1500, null, "score");
+        Engine.Collide("mole", "laser");
         runOut();
         Assert.Equal("<size=90>GAME OVER!</size>", ui.level_nmb_text.text);
-        Assert.Equal("1,500", ui.go_score_txt.text);
+        Assert.Equal("25", ui.go_score_txt.text);
         Assert.True(ui.new_hs.activeSelf && gc.pg.coins_double_btn.activeSelf);
         Assert.False(endlessController.elc.sectors[0].activeSelf || gc.endlessBonusUI.activeSelf);
 
@@ -371,11 +376,13 @@ public class RunTests
         Assert.False(ui.uiContainers[9].activeSelf);
         Engine.Run(1);
         Assert.True(gc.char_obj.gameActive);
-        gc.increaseScore(100, null, "score");
+        gc.increaseScore(10, null, "score");
         gc.gameCoins = 300;
         runOut();
         Assert.False(ui.new_hs.activeSelf || gc.pg.coins_double_btn.activeSelf);
         ui.showEndless();
-        Assert.Equal("1,500", cards[0].world_score_txt.text);
+        Assert.Equal("25", cards[0].world_score_txt.text);
+        ui.showHome();
+        Assert.Equal("HIGHSCORE: 25", ui.endless_score.text);
     }
 }
