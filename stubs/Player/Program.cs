@@ -65,8 +65,7 @@ static class Player
     {
         var obj = Engine.Find(objectName);
         if (obj == null) { Console.WriteLine("no object named " + objectName); return; }
-        var collider = obj.GetComponent<Collider>();
-        if (!obj.activeInHierarchy || collider != null && !collider.enabled) { Console.WriteLine(objectName + " is not in view"); return; }
+        if (!Engine.InView(obj)) { Console.WriteLine(objectName + " is not in view"); return; }
         if (storeOnly.Contains(methodName)) { Console.WriteLine(methodName + ": only the store calls this"); return; }
         int count = Split(rest, int.MaxValue).Length;
         foreach (var c in obj.components)

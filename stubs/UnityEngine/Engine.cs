@@ -102,12 +102,14 @@ namespace UnityEngine
             var other = Find(otherName) ?? throw new ArgumentException("no object named " + otherName);
             var collider = other.GetComponent<Collider>();
             if (trigger && collider == null) throw new ArgumentException(otherName + " has no Collider");
-            var own = obj.GetComponent<Collider>();
-            if (!obj.activeInHierarchy || !other.activeInHierarchy || own?.enabled == false || collider?.enabled == false) return;
+            if (!InView(obj) || !InView(other)) return;
             object arg = trigger ? collider : new Collision(other, collider);
             foreach (var c in obj.components.ToArray())
                 if (c is MonoBehaviour b && Method(b.GetType(), message, 1) is MethodInfo m) Invoke(m, b, new[] { arg });
         }
+
+        // Shown, and its own collider, if it has one, is on.
+        internal static bool InView(GameObject g) => g.activeInHierarchy && g.GetComponent<Collider>()?.enabled != false;
 
         internal static void Say(string line) => Output?.WriteLine(line);
 

@@ -62,8 +62,11 @@ namespace UnityEngine
         void ShowTexts()
         {
             if (!activeInHierarchy) return;
-            foreach (var c in components) if (c is UI.Text t && !string.IsNullOrEmpty(t.text)) Engine.Say(t.line);
-                else if (c is UI.Image i && i.sprite != null) Engine.Say(i.name + ": " + i.sprite.name);
+            foreach (var c in components)
+            {
+                if (c is UI.Text t && !string.IsNullOrEmpty(t.text)) Engine.Say(t.line);
+                else if (c is UI.Image i && i.sprite != null) Engine.Say(i.line);
+            }
             foreach (var child in transform.children) child.gameObject.ShowTexts();
         }
 

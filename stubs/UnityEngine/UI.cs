@@ -26,8 +26,10 @@ namespace UnityEngine.UI
         public Sprite sprite
         {
             get => current;
-            set { if (value == current) return; current = value; Engine.Say(gameObject, name + ": " + value?.name); }
+            set { if (value == current) return; current = value; Engine.Say(gameObject, line); }
         }
+
+        internal string line => name + ": " + current?.name;
         public Color color { get; set; } = new Color(1, 1, 1, 1);
     }
 
