@@ -81,6 +81,8 @@ public class crateInfo : MonoBehaviour
         // This is the same value as the field default, 50.
         health = 50;
         trigger.enabled = true;
+        rb.useGravity = true;
+        transform.position = startPosition;
         crate_base.SetActive(true);
         crate_destroyed.SetActive(false);
         shadow.SetActive(true);

@@ -82,15 +82,15 @@ public class endlessWorldInfo : MonoBehaviour
         else
         {
             //determine rank suffix
-            if (rank == 1)
+            if (rank % 10 == 1 && rank % 100 != 11)
             {
                 rank_s = "st";
             }
-            else if (rank == 2)
+            else if (rank % 10 == 2 && rank % 100 != 12)
             {
                 rank_s = "nd";
             }
-            else if (rank == 3)
+            else if (rank % 10 == 3 && rank % 100 != 13)
             {
                 rank_s = "rd";
             }

@@ -1844,7 +1844,20 @@ public class uiManager : MonoBehaviour
 			this.endless_rank.text = "NOT RANKED YET.";
 			return;
 		}
-		this.endless_rank.text = "WORLD RANK: " + @int + "th";
+		string text = "th";
+		if (@int % 10 == 1 && @int % 100 != 11)
+		{
+			text = "st";
+		}
+		else if (@int % 10 == 2 && @int % 100 != 12)
+		{
+			text = "nd";
+		}
+		else if (@int % 10 == 3 && @int % 100 != 13)
+		{
+			text = "rd";
+		}
+		this.endless_rank.text = "WORLD RANK: " + @int + text;
 	}
 
 	public void startTutorial()
