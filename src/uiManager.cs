@@ -868,16 +868,16 @@ public class uiManager : MonoBehaviour
 			this.replay_btns[1].SetActive(false);
 		}
 		// GetFloat returns 0 for a missing key, so a fresh install gets sensitivity 1.
-		float @float = PlayerPrefs.GetFloat("rr_setting_controls_drag_sensitivity");
-		if (@float <= 0f)
+		float sensitivity = PlayerPrefs.GetFloat("rr_setting_controls_drag_sensitivity");
+		if (sensitivity <= 0f)
 		{
 			this.gc.char_obj.moveSensitivity = 1f;
 			this.slider.value = 1f;
 		}
 		else
 		{
-			this.gc.char_obj.moveSensitivity = @float;
-			this.slider.value = @float;
+			this.gc.char_obj.moveSensitivity = sensitivity;
+			this.slider.value = sensitivity;
 		}
 		// Missing keys give these defaults: recording off, d-pad controls, music on, sfx on,
 		// performance mode on.
@@ -1061,10 +1061,10 @@ public class uiManager : MonoBehaviour
 	public void showMessage(string message)
 	{
 		// Expects "TITLE_BODY". The part before the first underscore is the title. With no
-		// underscore, array[1] is out of range. With more underscores, the body stops at the
+		// underscore, parts[1] is out of range. With more underscores, the body stops at the
 		// second one.
-		string[] array = message.Split("_"[0]);
-		this.gc.pg.showMessagePopup(array[0], array[1]);
+		string[] parts = message.Split("_"[0]);
+		this.gc.pg.showMessagePopup(parts[0], parts[1]);
 	}
 
 	public void toggleMusic()
@@ -1341,63 +1341,63 @@ public class uiManager : MonoBehaviour
 			this.gc.sc.playUISound(0);
 			// The coin price grows with distance along z. World mode adds 50 first. Example: world
 			// run at z 180 gives 230, which falls in the "< 250" band, so 200 coins.
-			float num = this.gc.char_obj.playerStrafeObject.position.z;
+			float distance = this.gc.char_obj.playerStrafeObject.position.z;
 			if (this.gc.gameType == "world")
 			{
-				num += 50f;
+				distance += 50f;
 			}
-			int num2;
-			if (num < 100f)
+			int price;
+			if (distance < 100f)
 			{
-				num2 = 100;
+				price = 100;
 			}
-			else if (num < 150f)
+			else if (distance < 150f)
 			{
-				num2 = 100;
+				price = 100;
 			}
-			else if (num < 200f)
+			else if (distance < 200f)
 			{
-				num2 = 150;
+				price = 150;
 			}
-			else if (num < 250f)
+			else if (distance < 250f)
 			{
-				num2 = 200;
+				price = 200;
 			}
-			else if (num < 300f)
+			else if (distance < 300f)
 			{
-				num2 = 250;
+				price = 250;
 			}
-			else if (num < 350f)
+			else if (distance < 350f)
 			{
-				num2 = 300;
+				price = 300;
 			}
-			else if (num < 400f)
+			else if (distance < 400f)
 			{
-				num2 = 350;
+				price = 350;
 			}
-			else if (num < 700f)
+			else if (distance < 700f)
 			{
-				num2 = 400;
+				price = 400;
 			}
-			else if (num < 750f)
+			else if (distance < 750f)
 			{
-				num2 = 500;
+				price = 500;
 			}
-			else if (num < 1500f)
+			else if (distance < 1500f)
 			{
-				num2 = 600;
+				price = 600;
 			}
 			else
 			{
-				num2 = 750;
+				price = 750;
 			}
-			this.coins_amount = num2;
-			this.coin_btn_label.text = num2 + " COINS";
+			this.coins_amount = price;
+			this.coin_btn_label.text = price + " COINS";
 			this.coins_available_label.text = "YOU HAVE " + this.gc.pg.coins.ToString("n0") + " COINS.";
 			Vector3 localPosition = this.energyPopupBtns[1].GetComponent<RectTransform>().localPosition;
 			// The coin option is hidden when the player can't afford it or has already used a coin
 			// recharge. The remaining button is then moved to y 0 so it sits alone in the middle.
-			if (this.gc.pg.coins < num2 || this.coin_recharge_used)
+			if (this.gc.pg.coins < price || this.coin_recharge_used)
 			{
 				this.energyPopupBtns[0].SetActive(false);
 				localPosition.y = 0f;
@@ -1701,40 +1701,40 @@ public class uiManager : MonoBehaviour
 	{
 		// Level numbers run across all worlds, so currentLevel + 1 indexes the global
 		// levelInfoContainers.
-		int num = this.gc.currentLevel + 1;
-		bool flag = false;
+		int next = this.gc.currentLevel + 1;
+		bool unlocked = false;
 		// On a world's last level, "next" moves into the next world, but only if that world is
 		// unlocked. Past the final world it reports the level as locked.
 		if (this.lastLevel)
 		{
-			int num2 = this.currentWorld + 1;
-			if (num2 >= this.worldContainers.Length)
+			int nextWorld = this.currentWorld + 1;
+			if (nextWorld >= this.worldContainers.Length)
 			{
-				flag = false;
+				unlocked = false;
 			}
-			else if (!this.worldContainers[num2].locked)
+			else if (!this.worldContainers[nextWorld].locked)
 			{
-				flag = true;
-				this.currentWorld = num2;
+				unlocked = true;
+				this.currentWorld = nextWorld;
 			}
 			else
 			{
-				flag = false;
+				unlocked = false;
 			}
 		}
-		else if (this.levelInfoContainers[num].locked)
+		else if (this.levelInfoContainers[next].locked)
 		{
-			flag = false;
+			unlocked = false;
 		}
 		else
 		{
-			flag = true;
+			unlocked = true;
 		}
-		if (flag)
+		if (unlocked)
 		{
 			this.hitarea.SetActive(true);
 			gameController.ggc.cleanMemory();
-			this.levelInfoContainers[num].playLevel();
+			this.levelInfoContainers[next].playLevel();
 			base.StartCoroutine(this.hideGameOver());
 			return;
 		}
@@ -1837,27 +1837,27 @@ public class uiManager : MonoBehaviour
 			"% COMPLETED"
 		});
 		this.endless_score.text = "HIGHSCORE: " + PlayerPrefs.GetInt("rdr_endless_world_0_hs").ToString("n0");
-		int @int = PlayerPrefs.GetInt("rdr_endless_worldrank_MIX");
+		int rank = PlayerPrefs.GetInt("rdr_endless_worldrank_MIX");
 		// A rank of 0 or below, including a missing key, counts as unranked.
-		if (@int <= 0)
+		if (rank <= 0)
 		{
 			this.endless_rank.text = "NOT RANKED YET.";
 			return;
 		}
-		string text = "th";
-		if (@int % 10 == 1 && @int % 100 != 11)
+		string rank_s = "th";
+		if (rank % 10 == 1 && rank % 100 != 11)
 		{
-			text = "st";
+			rank_s = "st";
 		}
-		else if (@int % 10 == 2 && @int % 100 != 12)
+		else if (rank % 10 == 2 && rank % 100 != 12)
 		{
-			text = "nd";
+			rank_s = "nd";
 		}
-		else if (@int % 10 == 3 && @int % 100 != 13)
+		else if (rank % 10 == 3 && rank % 100 != 13)
 		{
-			text = "rd";
+			rank_s = "rd";
 		}
-		this.endless_rank.text = "WORLD RANK: " + @int + text;
+		this.endless_rank.text = "WORLD RANK: " + rank + rank_s;
 	}
 
 	public void startTutorial()
@@ -1946,19 +1946,20 @@ public class uiManager : MonoBehaviour
 		{
 			this.first_gift = false;
 		}
-		int num = 0;
+		int secondsPassed = 0;
 		if (PlayerPrefs.GetString("crashbots_gift_timer") != string.Empty)
 		{
 			// The stored value is the DateTime.ToBinary string written by resetGiftTimer. Example:
-			// saved 3 hours ago gives num 10800 and timeCount 43200-10800 = 32400 seconds left.
+			// saved 3 hours ago gives secondsPassed 10800 and timeCount 43200-10800 = 32400
+			// seconds left.
 			long dateData = Convert.ToInt64(PlayerPrefs.GetString("crashbots_gift_timer"));
 			this.lastTime = DateTime.FromBinary(dateData);
-			num = (int)DateTime.Now.Subtract(this.lastTime).TotalSeconds;
+			secondsPassed = (int)DateTime.Now.Subtract(this.lastTime).TotalSeconds;
 		}
-		this.timeCount = this.maxTime - num;
-		// A first gift is always ready, whatever the timer says. If no timer was ever saved, num
-		// stays 0 and a full maxTime countdown starts.
-		if (num < this.maxTime && !this.first_gift)
+		this.timeCount = this.maxTime - secondsPassed;
+		// A first gift is always ready, whatever the timer says. If no timer was ever saved,
+		// secondsPassed stays 0 and a full maxTime countdown starts.
+		if (secondsPassed < this.maxTime && !this.first_gift)
 		{
 			this.gift_objs[0].SetActive(false);
 			this.gift_objs[1].SetActive(true);
@@ -2016,8 +2017,8 @@ public class uiManager : MonoBehaviour
 		{
 			// Range with ints excludes the upper bound, so 0..5, each with 1/6 chance. Only 0 can
 			// give a robot part.
-			int num = UnityEngine.Random.Range(0, 6);
-			if (num == 0)
+			int roll = UnityEngine.Random.Range(0, 6);
+			if (roll == 0)
 			{
 				// A part reward keeps the crate scene open for collectPartUI. If every listed part
 				// is found, it falls back to coins and closes normally.
@@ -2084,19 +2085,19 @@ public class uiManager : MonoBehaviour
 					hideGiftPopup = true;
 				}
 			}
-			else if (num == 1)
+			else if (roll == 1)
 			{
 				this.gc.pg.showCoinsGained("+100 COINS!", 200);
 			}
-			else if (num == 2)
+			else if (roll == 2)
 			{
 				this.gc.pg.showCoinsGained("+150 COINS!", 250);
 			}
-			else if (num == 3)
+			else if (roll == 3)
 			{
 				this.gc.pg.showCoinsGained("+200 COINS!", 300);
 			}
-			else if (num == 4)
+			else if (roll == 4)
 			{
 				this.gc.pg.showCoinsGained("+250 COINS!", 400);
 			}
@@ -2166,32 +2167,32 @@ public class uiManager : MonoBehaviour
 		this.timeCount--;
 		// Integer division runs before the float conversion, so hours are whole. Example:
 		// timeCount 3725 gives 1 h, (3725-3600)/60 = 2 min, 5 s, shown as "01:02:05".
-		float num = Mathf.Floor((float)(this.timeCount / 3600));
-		float num2 = Mathf.Floor(((float)this.timeCount - num * 3600f) / 60f);
-		float num3 = (float)this.timeCount - num * 3600f - num2 * 60f;
-		if (num < 10f)
+		float hours = Mathf.Floor((float)(this.timeCount / 3600));
+		float minutes = Mathf.Floor(((float)this.timeCount - hours * 3600f) / 60f);
+		float seconds = (float)this.timeCount - hours * 3600f - minutes * 60f;
+		if (hours < 10f)
 		{
-			this.hours_s = "0" + num;
+			this.hours_s = "0" + hours;
 		}
 		else
 		{
-			this.hours_s = string.Empty + num;
+			this.hours_s = string.Empty + hours;
 		}
-		if (num2 < 10f)
+		if (minutes < 10f)
 		{
-			this.minutes_s = "0" + num2;
-		}
-		else
-		{
-			this.minutes_s = string.Empty + num2;
-		}
-		if (num3 < 10f)
-		{
-			this.seconds_s = "0" + num3;
+			this.minutes_s = "0" + minutes;
 		}
 		else
 		{
-			this.seconds_s = string.Empty + num3;
+			this.minutes_s = string.Empty + minutes;
+		}
+		if (seconds < 10f)
+		{
+			this.seconds_s = "0" + seconds;
+		}
+		else
+		{
+			this.seconds_s = string.Empty + seconds;
 		}
 		this.gift_time_label.text = this.hours_s + ":" + this.minutes_s + ":" + this.seconds_s;
 		if (this.timeCount > 0)
