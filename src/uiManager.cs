@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -177,7 +176,6 @@ public class uiManager : MonoBehaviour
 			}
 			this.hitarea.SetActive(false);
 		}
-		yield break;
 	}
 
 	public void showHome()
@@ -292,7 +290,7 @@ public class uiManager : MonoBehaviour
 		}
 		// Saves the level list position before leaving, so showLevels can restore it.
 		this.scroll_lvl = (int)this.level_scroll_containers[this.currentWorld].localPosition.x;
-		PlayerPrefs.SetFloat("rr_scroller_pos_world_" + this.currentWorld, (float)this.scroll_lvl);
+		PlayerPrefs.SetFloat("rr_scroller_pos_world_" + this.currentWorld, this.scroll_lvl);
 		this.gc.loadWorld(this.currentWorld);
 		StartCoroutine(this.gc.loadLevel(lid));
 		// If a game over is still showing, this method leaves the screen change to the caller.
@@ -396,13 +394,7 @@ public class uiManager : MonoBehaviour
 		}
 		if (this.currentMenu == "level_select")
 		{
-			this.header_title.text = string.Concat(new object[]
-			{
-				"WORLD ",
-				this.currentWorld + 1,
-				" - ",
-				this.worldContainers[this.currentWorld].world_title
-			});
+			this.header_title.text = "WORLD " + (this.currentWorld + 1) + " - " + this.worldContainers[this.currentWorld].world_title;
 			if (!this.headerBtns[0].activeSelf)
 			{
 				this.headerBtns[0].SetActive(true);
@@ -598,7 +590,6 @@ public class uiManager : MonoBehaviour
 				yield break;
 			}
 		}
-		yield break;
 	}
 
 	public IEnumerator hideHeader()
@@ -635,7 +626,6 @@ public class uiManager : MonoBehaviour
 		this.headerBtns[3].SetActive(false);
 		this.headerBtns[4].SetActive(false);
 		this.headerBtns[5].SetActive(false);
-		yield break;
 	}
 
 	public void goBack()
@@ -768,7 +758,6 @@ public class uiManager : MonoBehaviour
 		this.hitarea.SetActive(true);
 		yield return new WaitForSeconds(seconds);
 		this.showHome();
-		yield break;
 	}
 
 	public void showRobotWorkshop()
@@ -1000,8 +989,7 @@ public class uiManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 		// 0.6667 of native size. Example: 1920x1080 gives 1280x720.
-		Screen.SetResolution((int)((float)this.native_width * 0.6667f), (int)((float)this.native_height * 0.6667f), true);
-		yield break;
+		Screen.SetResolution((int)(this.native_width * 0.6667f), (int)(this.native_height * 0.6667f), true);
 	}
 
 	public void enableAndroidRecording()
@@ -1133,7 +1121,7 @@ public class uiManager : MonoBehaviour
 			{
 				endlessController.elc.disableAmbient();
 			}
-			Screen.SetResolution((int)((float)this.native_width * 0.6667f), (int)((float)this.native_height * 0.6667f), true);
+			Screen.SetResolution((int)(this.native_width * 0.6667f), (int)(this.native_height * 0.6667f), true);
 			return;
 		}
 	}
@@ -1169,7 +1157,6 @@ public class uiManager : MonoBehaviour
 			this.uiContainers[9].SetActive(false);
 			this.bgObject.SetActive(false);
 		}
-		yield break;
 	}
 
 	public IEnumerator showGameUI()
@@ -1206,7 +1193,6 @@ public class uiManager : MonoBehaviour
 		this.currentMenu = "game";
 		yield return new WaitForSeconds(0.5f);
 		this.bgObject.SetActive(false);
-		yield break;
 	}
 
 	public IEnumerator hideGameOver()
@@ -1226,7 +1212,6 @@ public class uiManager : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		this.uiContainers[3].SetActive(false);
 		this.bgObject.SetActive(false);
-		yield break;
 	}
 
 	public IEnumerator showEndlessGameOver(int score)
@@ -1309,7 +1294,6 @@ public class uiManager : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		this.hitarea.SetActive(false);
 		this.getProgress();
-		yield break;
 	}
 
 	public void setAdsCooldown(float time)
@@ -1326,7 +1310,6 @@ public class uiManager : MonoBehaviour
 		this.adready = false;
 		yield return new WaitForSeconds(this.ads_cooldown);
 		this.adready = true;
-		yield break;
 	}
 
 	public void showEnergyPopup()
@@ -1431,7 +1414,6 @@ public class uiManager : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		this.energyPopup.SetActive(false);
 		this.energy_popup_active = false;
-		yield break;
 	}
 
 	public void rechargeEnergy(string type)
@@ -1497,7 +1479,6 @@ public class uiManager : MonoBehaviour
 		this.gc.char_obj.resumeGame();
 		yield return new WaitForSeconds(1f);
 		this.countDown.SetActive(false);
-		yield break;
 	}
 
 	public void showSharePopup()
@@ -1552,15 +1533,7 @@ public class uiManager : MonoBehaviour
 		localPosition.y = 270f;
 		this.score_label.localPosition = localPosition;
 		this.next_lvl_btn.SetActive(true);
-		this.level_nmb_text.text = string.Concat(new object[]
-		{
-			"LEVEL ",
-			this.currentWorld + 1,
-			"-",
-			this.levelInfoContainers[lvl].level_nmb,
-			" ",
-			state
-		});
+		this.level_nmb_text.text = "LEVEL " + (this.currentWorld + 1) + "-" + this.levelInfoContainers[lvl].level_nmb + " " + state;
 		// A star value of exactly 1 shows the earned sprite. Anything else shows the empty one.
 		if (star1 == 1)
 		{
@@ -1688,7 +1661,6 @@ public class uiManager : MonoBehaviour
 		this.checkUnlocks();
 		yield return new WaitForSeconds(0.5f);
 		this.hitarea.SetActive(false);
-		yield break;
 	}
 
 	public void restartGame()
@@ -1783,7 +1755,6 @@ public class uiManager : MonoBehaviour
 		this.uiContainers[nmb].SetActive(false);
 		this.uiContainers[10].SetActive(false);
 		this.uiContainers[12].SetActive(false);
-		yield break;
 	}
 
 	public void checkUnlocks()
@@ -1805,7 +1776,7 @@ public class uiManager : MonoBehaviour
 		// here because it is tied to level 3. The break still stops the scan there.
 		for (int i = 0; i < this.worldContainers.Length; i++)
 		{
-			if (this.worldContainers[i].locked && (float)this.worldContainers[i].stars_needed <= this.total_stars)
+			if (this.worldContainers[i].locked && this.worldContainers[i].stars_needed <= this.total_stars)
 			{
 				if (i != 1)
 				{
@@ -1826,16 +1797,11 @@ public class uiManager : MonoBehaviour
 		}
 		for (int j = 0; j < this.levelInfoContainers.Length; j++)
 		{
-			this.total_stars += (float)this.levelInfoContainers[j].level_stars;
+			this.total_stars += this.levelInfoContainers[j].level_stars;
 			this.max_stars += this.levelInfoContainers[j].max_stars;
 		}
 		// Completion is total stars over maximum stars. Example: 45 of 150 gives 30%.
-		this.world_progress.text = string.Concat(new string[]
-		{
-			string.Empty,
-			Mathf.Round(this.total_stars / (float)this.max_stars * 100f).ToString(),
-			"% COMPLETED"
-		});
+		this.world_progress.text = Mathf.Round(this.total_stars / this.max_stars * 100f) + "% COMPLETED";
 		this.endless_score.text = "HIGHSCORE: " + PlayerPrefs.GetInt("rdr_endless_world_0_hs").ToString("n0");
 		int rank = PlayerPrefs.GetInt("rdr_endless_worldrank_MIX");
 		// A rank of 0 or below, including a missing key, counts as unranked.
@@ -1881,7 +1847,6 @@ public class uiManager : MonoBehaviour
 		this.tutHelp.GetComponent<Animator>().Play("hide", -1, 0f);
 		yield return new WaitForSeconds(0.5f);
 		this.tutHelp.SetActive(false);
-		yield break;
 	}
 
 	public void pauseGame()
@@ -1930,7 +1895,6 @@ public class uiManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 		this.uiContainers[11].SetActive(false);
-		yield break;
 	}
 
 	public void checkFreeGift()
@@ -2122,7 +2086,6 @@ public class uiManager : MonoBehaviour
 		{
 			this.gc.mh.SendMessage("setNotification");
 		}
-		yield break;
 	}
 
 	public void showNotificationPopup()
@@ -2154,7 +2117,6 @@ public class uiManager : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		this.notification_popup.SetActive(false);
 		this.gc.mh.SendMessage("setNotification");
-		yield break;
 	}
 
 	public void reduceGiftTime()
@@ -2167,9 +2129,9 @@ public class uiManager : MonoBehaviour
 		this.timeCount--;
 		// Integer division runs before the float conversion, so hours are whole. Example:
 		// timeCount 3725 gives 1 h, (3725-3600)/60 = 2 min, 5 s, shown as "01:02:05".
-		float hours = Mathf.Floor((float)(this.timeCount / 3600));
-		float minutes = Mathf.Floor(((float)this.timeCount - hours * 3600f) / 60f);
-		float seconds = (float)this.timeCount - hours * 3600f - minutes * 60f;
+		float hours = Mathf.Floor(this.timeCount / 3600);
+		float minutes = Mathf.Floor((this.timeCount - hours * 3600f) / 60f);
+		float seconds = this.timeCount - hours * 3600f - minutes * 60f;
 		if (hours < 10f)
 		{
 			this.hours_s = "0" + hours;
@@ -2300,10 +2262,6 @@ public class uiManager : MonoBehaviour
 	public void openUrl(string url)
 	{
 		Application.OpenURL(url);
-	}
-
-	public uiManager()
-	{
 	}
 
 	public string currentMenu = "home";
