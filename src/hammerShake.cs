@@ -41,7 +41,7 @@ public class hammerShake : MonoBehaviour {
             }
             // Only x is overwritten; y and z keep hp's current local position, and side 5 leaves x
             // unchanged.
-            hp_pos = hp.GetComponent<Transform>().localPosition;
+            hp_pos = hp.transform.localPosition;
             if (side == 0) // center
             {
                 // Center hammers put particles at +3.1 when right of x = 0 and at -3.1 otherwise;
@@ -72,7 +72,7 @@ public class hammerShake : MonoBehaviour {
             {
                 hp_pos.x = 3.1f;
             }
-            hp.GetComponent<Transform>().localPosition = hp_pos;
+            hp.transform.localPosition = hp_pos;
             hp.GetComponent<ParticleSystem>().Play();
         }
     }

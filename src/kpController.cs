@@ -97,7 +97,7 @@ public class kpController : MonoBehaviour
         {
             // The stone is thrown from the position of the object tagged "plank" that entered the
             // trigger.
-            gooiSteen(other.GetComponent<Transform>());
+            gooiSteen(other.transform);
         }
     }
     public void startKatapult()

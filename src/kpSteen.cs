@@ -17,7 +17,7 @@ public class kpSteen : MonoBehaviour
             float step = speed * Time.deltaTime; // calculate distance to move
             // MoveTowards never overshoots, so the exact equality check below is eventually met.
             transform.position = Vector3.MoveTowards(transform.position, target, step);
-            transform.GetComponent<Transform>().LookAt(target);
+            transform.LookAt(target);
             if (transform.position == target)
             {
                 gameController.ggc.pc.spawnRockExplode(transform.position);
@@ -28,8 +28,8 @@ public class kpSteen : MonoBehaviour
     public void spawnSteen(Transform spawnPoint, Transform target_pos)
     {
         gameObject.SetActive(true);
-        transform.GetComponent<Transform>().LookAt(target_pos);
-        transform.GetComponent<Transform>().position = spawnPoint.position;
+        transform.LookAt(target_pos);
+        transform.position = spawnPoint.position;
         // The target position is copied once, so the stone does not follow the player after
         // launch.
         target = target_pos.position;

@@ -41,7 +41,7 @@ public class molController : MonoBehaviour
         }
         if (playSound)
         {
-            gameController.ggc.sc.playWater(molTransform.transform, 21);
+            gameController.ggc.sc.playWater(molTransform, 21);
         }
         if (objectActive)
         {
@@ -82,7 +82,7 @@ public class molController : MonoBehaviour
             }
             if (playSound)
             {
-                gameController.ggc.sc.playWater(molTransform.transform, 22);
+                gameController.ggc.sc.playWater(molTransform, 22);
             }
             StartCoroutine(resumeMol());
         }

@@ -30,8 +30,8 @@ public class steenRol : MonoBehaviour {
         // Each launch starts from the same local position and rotation with zero velocity, so
         // every roll follows from pushPower alone.
         steenRigid.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
-        steenRigid.GetComponent<Transform>().localPosition = new Vector3(1.1f, 3.89f, 0.774f);
-        steenRigid.GetComponent<Transform>().localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+        steenRigid.transform.localPosition = new Vector3(1.1f, 3.89f, 0.774f);
+        steenRigid.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
         // Impulse mode applies pushPower as an instant change of momentum.
         rb.AddForce(pushPower, ForceMode.Impulse);
     }

@@ -61,11 +61,11 @@ public class wormController : MonoBehaviour
             yield return new WaitForSeconds(delay);
             if (switch_pos)
             {
-                Vector3 tempv = GetComponent<Transform>().position;
+                Vector3 tempv = transform.position;
                 // Random.Range(0, 3) picks index 0, 1 or 2, so worm_x needs at least three
                 // entries.
                 tempv.x = worm_x[Random.Range(0, 3)];
-                GetComponent<Transform>().position = tempv;
+                transform.position = tempv;
             }
             warning.Play("show");
             yield return new WaitForSeconds(1f);
