@@ -362,7 +362,7 @@ public class uiManager : MonoBehaviour
 		{
 			this.header_title.text = "CHOOSE A WORLD";
 			this.getProgress();
-			this.world_stars_collected.text = string.Empty + this.total_stars;
+			this.world_stars_collected.text = "" + this.total_stars;
 			if (!this.headerBtns[0].activeSelf)
 			{
 				this.headerBtns[0].SetActive(true);
@@ -1230,7 +1230,7 @@ public class uiManager : MonoBehaviour
 		this.score_label.localPosition = localPosition;
 		this.next_lvl_btn.SetActive(false);
 		this.gc.pg.setGoMission();
-		this.gc.pg.coins_earned.text = this.gc.gameCoins + string.Empty;
+		this.gc.pg.coins_earned.text = "" + this.gc.gameCoins;
 		// Coin doubling is offered only for runs that earned 250 coins or fewer.
 		if (this.gc.gameCoins > 250)
 		{
@@ -1246,7 +1246,7 @@ public class uiManager : MonoBehaviour
 		this.shareBtn.Play("show", -1, 0f);
 		this.gameOverUI.Play("show", -1, 0f);
 		this.level_nmb_text.text = "<size=90>GAME OVER!</size>";
-		this.go_score_txt.text = string.Empty + score.ToString("n0");
+		this.go_score_txt.text = score.ToString("n0");
 		this.gc.mh.SendMessage("completeLevel", score);
 		yield return new WaitForSeconds(0.2f);
 		this.bgObject.SetActive(true);
@@ -1568,7 +1568,7 @@ public class uiManager : MonoBehaviour
 				this.uiContainers[i].SetActive(false);
 			}
 		}
-		this.gc.pg.coins_earned.text = this.gc.gameCoins + string.Empty;
+		this.gc.pg.coins_earned.text = "" + this.gc.gameCoins;
 		if (this.gc.gameCoins > 250)
 		{
 			this.gc.pg.coins_double_btn.SetActive(false);
@@ -1589,7 +1589,7 @@ public class uiManager : MonoBehaviour
 		this.bgCanvas.blocksRaycasts = true;
 		yield return new WaitForSeconds(0.2f);
 		this.stars_anim.Play("show", -1, 0f);
-		this.go_score_txt.text = string.Empty + score.ToString("n0");
+		this.go_score_txt.text = score.ToString("n0");
 		int nextLevel = lvl + 1;
 		// Only a passed level saves results. The score is kept only if higher, stars keep their
 		// maximum, and the next level is unlocked.
@@ -2138,7 +2138,7 @@ public class uiManager : MonoBehaviour
 		}
 		else
 		{
-			this.hours_s = string.Empty + hours;
+			this.hours_s = "" + hours;
 		}
 		if (minutes < 10f)
 		{
@@ -2146,7 +2146,7 @@ public class uiManager : MonoBehaviour
 		}
 		else
 		{
-			this.minutes_s = string.Empty + minutes;
+			this.minutes_s = "" + minutes;
 		}
 		if (seconds < 10f)
 		{
@@ -2154,7 +2154,7 @@ public class uiManager : MonoBehaviour
 		}
 		else
 		{
-			this.seconds_s = string.Empty + seconds;
+			this.seconds_s = "" + seconds;
 		}
 		this.gift_time_label.text = this.hours_s + ":" + this.minutes_s + ":" + this.seconds_s;
 		if (this.timeCount > 0)
