@@ -82,24 +82,28 @@ public class endlessWorldInfo : MonoBehaviour
         else
         {
             //determine rank suffix
-            if (rank % 10 == 1 && rank % 100 != 11)
-            {
-                rank_s = "st";
-            }
-            else if (rank % 10 == 2 && rank % 100 != 12)
-            {
-                rank_s = "nd";
-            }
-            else if (rank % 10 == 3 && rank % 100 != 13)
-            {
-                rank_s = "rd";
-            }
-            else
-            {
-                rank_s = "th";
-            }
+            rank_s = rankSuffix(rank);
             //enter rank
             world_rank_txt.text = "WORLD RANK : " + rank + rank_s + "!";
+        }
+    }
+    public static string rankSuffix(int rank)
+    {
+        if (rank % 10 == 1 && rank % 100 != 11)
+        {
+            return "st";
+        }
+        else if (rank % 10 == 2 && rank % 100 != 12)
+        {
+            return "nd";
+        }
+        else if (rank % 10 == 3 && rank % 100 != 13)
+        {
+            return "rd";
+        }
+        else
+        {
+            return "th";
         }
     }
     public void playEndlessWorld()

@@ -1810,20 +1810,7 @@ public class uiManager : MonoBehaviour
 			this.endless_rank.text = "NOT RANKED YET.";
 			return;
 		}
-		string rank_s = "th";
-		if (rank % 10 == 1 && rank % 100 != 11)
-		{
-			rank_s = "st";
-		}
-		else if (rank % 10 == 2 && rank % 100 != 12)
-		{
-			rank_s = "nd";
-		}
-		else if (rank % 10 == 3 && rank % 100 != 13)
-		{
-			rank_s = "rd";
-		}
-		this.endless_rank.text = "WORLD RANK: " + rank + rank_s;
+		this.endless_rank.text = "WORLD RANK: " + rank + endlessWorldInfo.rankSuffix(rank);
 	}
 
 	public void startTutorial()
